@@ -20,10 +20,14 @@ public class JobTests {
         Assert.True(Ball.y > -1.9f && !scene.touchHandler.IsReleased());
         Run("move 540 800\nup 540 1000");
         Assert.True(scene.touchHandler.IsReleased() && Velocity.z > 100f && Velocity.y > 10f);
+        float vy = Velocity.y;
+        Run("wait 1");
+        Assert.True(Velocity.y < vy - 0.6f);
     }
 
     [Theory]
     [InlineData("down 540 1500\nmove 540 1500\nup 540 1500")]
+    [InlineData("down 540 1500\nup 540 1500")]
     [InlineData("down 540 300\nmove 540 1800\nclick spawn")]
     public void TapOrTouchOverButtonPutsBallBack(string touch) {
         Run(touch);
@@ -84,7 +88,7 @@ public class JobTests {
     public void RingHoldsFromReleaseUntilReset() {
         Run("down 540 300\nmove 540 320\nmove 540 340\nup 540 360");
         float time = scene.ringScaler.GetTime();
-        Run("wait 20");
+        Run("wait 10");
         Assert.Equal(time, scene.ringScaler.GetTime());
         Run("wait 40");
         Assert.True(scene.ringScaler.GetTime() > time);

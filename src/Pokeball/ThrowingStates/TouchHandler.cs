@@ -89,8 +89,8 @@ public class TouchHandler : MonoBehaviour
             if (curveball)
             {
                 velocity.x -= (curveStrength * Time.deltaTime * CURVEBALLMULTIPLIER);
-                ModelRigidbody.velocity = velocity;
             }
+            ModelRigidbody.velocity = velocity;
         }
 
 
@@ -101,6 +101,7 @@ public class TouchHandler : MonoBehaviour
             }
             released = false;
             MainTransform.position = initialMainPosition;
+            startSwipePoint = getMousePosition();
 
             ModelRigidbody.useGravity = false;
             ModelRigidbody.velocity = Vector3.zero;
