@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class ThrowingSceneTests {
     private const string Swipe = "down 540 300\nmove 540 500\nmove 540 700\nup 540 900";
     private const string Circles = "down 540 300\nmove 646 343\nmove 690 450\nmove 646 556\nmove 540 600\nmove 433 556\nmove 390 450\nmove 433 343\nmove 540 300\nmove 646 343\nmove 690 450";
     private readonly Scene scene = new Scene();
